@@ -1,0 +1,3 @@
+namespace Google.Play.Games.PackageManager.Exe.Api.DownloadCommand;
+
+public interface IDownloadCommand : IPpmCommand { }

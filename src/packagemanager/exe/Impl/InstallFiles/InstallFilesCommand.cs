@@ -1,0 +1,10 @@
+using Google.Play.Games.PackageManager.Exe.Api.InstallFiles;
+using Google.Play.Games.PackageManager.Exe.Ipc;
+
+namespace Google.Play.Games.PackageManager.Exe.Impl.InstallFiles;
+
+/// <summary>Copies every file under SourcePath to the same relative path under TargetPath.</summary>
+public class InstallFilesCommand : IInstallFilesCommand
+{
+    public Task Execute(PackageManagerDatagram command) => throw new NotImplementedException();
+}

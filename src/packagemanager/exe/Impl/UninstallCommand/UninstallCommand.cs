@@ -1,0 +1,12 @@
+using Google.Hpe.Utils;
+using Google.Play.Games.PackageManager.Exe.Api.UninstallCommand;
+using Google.Play.Games.PackageManager.Exe.Impl.FinalizeInstallation;
+using Google.Play.Games.PackageManager.Exe.Ipc;
+
+namespace Google.Play.Games.PackageManager.Exe.Impl.UninstallCommand;
+
+/// <summary>Deletes the install location of PackageName and its registry key.</summary>
+public class UninstallCommand(IRegistry registry) : IUninstallCommand
+{
+    public Task Execute(PackageManagerDatagram command) => throw new NotImplementedException();
+}
