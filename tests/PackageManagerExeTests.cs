@@ -1,4 +1,6 @@
+using System.IO.Compression;
 using System.IO.Pipes;
+using System.Net;
 using Google.Play.Games.Ipc;
 using Google.Play.Games.PackageManager.Exe.Ipc;
 using Xunit;
@@ -36,6 +38,28 @@ public class PackageManagerExeTests
         var error = await Assert.ThrowsAsync<ArgumentException>(() => Program.Main(["--pipe-name", "x"]));
         Assert.StartsWith("Usage:", error.Message);
         Assert.Equal((1, "Unknown command Frobnicate"), await Run(new() { Command = "Frobnicate" }));
+    }
+
+    [Fact]
+    public async Task DownloadUnpacksTheServedZipIntoStaging()
+    {
+        var zip = new MemoryStream();
+        ZipFile.CreateFromDirectory(Tree("game"), zip);
+        var url = $"http://127.0.0.1:{Random.Shared.Next(20000, 60000)}/";
+        using var listener = new HttpListener { Prefixes = { url } };
+        listener.Start();
+        _ = listener.GetContextAsync().ContinueWith(context => context.Result.Response.Close(zip.ToArray(), false));
+        var staging = Path.Combine(_folder, "staging");
+        Assert.Equal((0, null), await Run(new() { Command = "Download", Url = url + "game.zip", SourcePath = staging }));
+        Assert.Equal("game", File.ReadAllText(Path.Combine(staging, "sub", "game")));
+    }
+
+    [Fact]
+    public async Task InstallFilesCopiesTheNestedTree()
+    {
+        var target = Path.Combine(_folder, "target");
+        Assert.Equal((0, null), await Run(new() { Command = "InstallFiles", SourcePath = Tree("staging"), TargetPath = target }));
+        Assert.Equal("game", File.ReadAllText(Path.Combine(target, "sub", "game")));
     }
 
     [Fact]

@@ -7,5 +7,9 @@ namespace Google.Play.Games.PackageManager.Exe.Impl.DownloadCommand;
 /// <summary>Downloads the zip at Url and unpacks it into the staging folder SourcePath.</summary>
 public class DownloadCommand(IHttpDownloader httpDownloader, IDecompressor decompressor) : IDownloadCommand
 {
-    public Task Execute(PackageManagerDatagram command) => throw new NotImplementedException();
+    public async Task Execute(PackageManagerDatagram command)
+    {
+        using var archive = await httpDownloader.Download(command.Url!);
+        decompressor.Decompress(archive, command.SourcePath!);
+    }
 }

@@ -6,5 +6,13 @@ namespace Google.Play.Games.PackageManager.Exe.Impl.InstallFiles;
 /// <summary>Copies every file under SourcePath to the same relative path under TargetPath.</summary>
 public class InstallFilesCommand : IInstallFilesCommand
 {
-    public Task Execute(PackageManagerDatagram command) => throw new NotImplementedException();
+    public Task Execute(PackageManagerDatagram command) => Task.Run(() =>
+    {
+        foreach (var file in Directory.GetFiles(command.SourcePath!, "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(command.TargetPath!, Path.GetRelativePath(command.SourcePath!, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target)!);
+            File.Copy(file, target, true);
+        }
+    });
 }
