@@ -63,6 +63,17 @@ public class PackageManagerExeTests
     }
 
     [Fact]
+    public async Task UninstallRemovesWhatFinalizeInstallationRegistered()
+    {
+        var package = Guid.NewGuid().ToString();
+        var target = Tree("target");
+        Assert.Equal((0, null), await Run(new() { Command = "FinalizeInstallation", PackageName = package, TargetPath = target }));
+        Assert.Equal((0, null), await Run(new() { Command = "Uninstall", PackageName = package }));
+        Assert.False(Directory.Exists(target));
+        Assert.Equal((1, $"{package} is not installed"), await Run(new() { Command = "Uninstall", PackageName = package }));
+    }
+
+    [Fact]
     public async Task CleanupDeletesTheStagingFolderAndLogsIt()
     {
         var staging = Tree("staging");

@@ -9,5 +9,6 @@ public class FinalizeInstallationCommand(IRegistry registry) : IFinalizeInstalla
 {
     public const string UninstallKey = @"Software\Microsoft\Windows\CurrentVersion\Uninstall\";
 
-    public Task Execute(PackageManagerDatagram command) => throw new NotImplementedException();
+    public Task Execute(PackageManagerDatagram command) =>
+        Task.Run(() => registry.SetValue(UninstallKey + command.PackageName, "InstallLocation", command.TargetPath!));
 }
