@@ -1,5 +1,5 @@
-// Stand-in for the maker's Google.Hpe.Utils library, with only what the provider names. RegistryWrapper keeps the
-// Windows registry, which this machine lacks, as a folder a key and a file a value under LocalApplicationData/Registry.
+// Stand-in for the maker's Google.Hpe.Utils library. RegistryWrapper keeps the Windows registry, which this machine
+// lacks, as a folder a key and a file a value under LocalApplicationData/Registry.
 namespace Google.Hpe.Utils
 {
     public class GracefulShutdownToken { }

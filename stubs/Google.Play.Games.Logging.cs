@@ -1,4 +1,4 @@
-// Stand-in for the maker's Google.Play.Games.Logging library: a Logger that writes each line, timestamped, to its writers.
+// Stand-in for the maker's Google.Play.Games.Logging library: a Logger writes each line, timestamped, to its writers.
 namespace Google.Play.Games.Logging;
 
 public static class Logger

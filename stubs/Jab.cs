@@ -1,5 +1,4 @@
-// Stand-in for the Jab source generator, which is not served here: GetService reads the provider's [Jab.Singleton]
-// and [Jab.Transient] attributes by reflection instead of generated code.
+// Stand-in for the Jab source generator, not served here: GetService reads the provider's attributes by reflection.
 using System.Reflection;
 
 namespace Google.Play.Games.PackageManager.Exe;

@@ -1,5 +1,5 @@
-// Stand-in for System.IO.Pipes.NamedPipeClientStream, whose message mode does not exist on this machine's pipes
-// (Unix sockets): it connects the real client stream and takes over its handle; ReadMode is only kept.
+// Stand-in for System.IO.Pipes.NamedPipeClientStream, whose message mode Unix sockets lack: it takes over the handle
+// of a connected real client stream.
 using System.IO.Pipes;
 
 namespace Google.Play.Games.PackageManager.Exe;

@@ -11,7 +11,7 @@ public class PackageManagerExeTests
 {
     private readonly string _folder = Directory.CreateTempSubdirectory().FullName;
 
-    // plays the background service: serves the pipe, starts the exe, sends the request and reads the answer
+    // plays the background service: starts the exe, sends the request and reads the answer
     private async Task<(int, string?)> Run(PackageManagerDatagram request)
     {
         var pipeName = Path.Combine(_folder, Guid.NewGuid().ToString());
@@ -67,9 +67,12 @@ public class PackageManagerExeTests
     {
         var package = Guid.NewGuid().ToString();
         var target = Tree("target");
-        Assert.Equal((0, null), await Run(new() { Command = "FinalizeInstallation", PackageName = package, TargetPath = target }));
-        Assert.Equal((0, null), await Run(new() { Command = "Uninstall", PackageName = package }));
-        Assert.False(Directory.Exists(target));
+        for (var i = 0; i < 2; i++) // the second time, the folder is already gone
+        {
+            Assert.Equal((0, null), await Run(new() { Command = "FinalizeInstallation", PackageName = package, TargetPath = target }));
+            Assert.Equal((0, null), await Run(new() { Command = "Uninstall", PackageName = package }));
+            Assert.False(Directory.Exists(target));
+        }
         Assert.Equal((1, $"{package} is not installed"), await Run(new() { Command = "Uninstall", PackageName = package }));
     }
 

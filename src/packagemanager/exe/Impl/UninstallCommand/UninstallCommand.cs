@@ -13,7 +13,10 @@ public class UninstallCommand(IRegistry registry) : IUninstallCommand
         var key = FinalizeInstallationCommand.UninstallKey + command.PackageName;
         var installLocation = registry.GetValue(key, "InstallLocation")
             ?? throw new InvalidOperationException($"{command.PackageName} is not installed");
-        Directory.Delete(installLocation, true);
+        if (Directory.Exists(installLocation))
+        {
+            Directory.Delete(installLocation, true);
+        }
         registry.DeleteKey(key);
     });
 }
