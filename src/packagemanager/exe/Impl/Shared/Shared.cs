@@ -12,8 +12,22 @@ public class HttpDownloader : IHttpDownloader
 {
     private static readonly HttpClient Client = new();
 
-    public async Task<Stream> Download(string url) =>
-        (await Client.GetAsync(url)).EnsureSuccessStatusCode().Content.ReadAsStream();
+    public async Task<Stream> Download(string url)
+    {
+        using var content = await Client.GetStreamAsync(url);
+        var archive = File.Create(Path.GetTempFileName(), 4096, FileOptions.DeleteOnClose);
+        try
+        {
+            await content.CopyToAsync(archive);
+        }
+        catch
+        {
+            archive.Dispose();
+            throw;
+        }
+        archive.Position = 0;
+        return archive;
+    }
 }
 
 public interface IDecompressor
