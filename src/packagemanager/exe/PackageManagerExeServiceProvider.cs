@@ -140,7 +140,7 @@ namespace Google.Play.Games.PackageManager.Exe
 
         private static IStatePersister GetStatePersister()
         {
-            return new StatePersister((IAsyncTimer?)null, TimeSpan.Zero);
+            return new StatePersister(null, TimeSpan.Zero);
         }
 
     }
